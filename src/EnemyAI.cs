@@ -186,6 +186,7 @@ public class EnemyAI : MonoBehaviour {
 
     void DifficultyModyfier()
     {
+        moveSpeed = BaseSpeed + ((BaseSpeed / 100) * GlobalGameController.DifficultyMulti);
     }
 
     void zombieNav()
