@@ -86,7 +86,7 @@ public static class Game
 
     static string Show()
     {
-        var s = new StringBuilder("scene " + SceneManager.GetActiveScene().name + ", quality " + QualitySettings.GetQualityLevel() + "\n");
+        var s = new StringBuilder($"scene {SceneManager.GetActiveScene().name}, quality {QualitySettings.GetQualityLevel()}, time x{Time.timeScale}\n");
         foreach (Text t in Object.FindObjectsOfType<Text>()) s.Append($"text {t.name}: {t.text}\n");
         foreach (Image i in Object.FindObjectsOfType<Image>().Where(i => i.enabled))
             s.Append($"bar {i.name}: {i.rectTransform.sizeDelta} x{i.transform.localScale.x:0.##}\n");

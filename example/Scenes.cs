@@ -195,7 +195,7 @@ public static class Scenes
         game.ZasobyPref = crate;
 
         var spawner = new GameObject("EnemySpawner", typeof(EnemySpawnerV2)).GetComponent<EnemySpawnerV2>();
-        spawner.BaseSpawnTime = 3;
+        spawner.BaseSpawnTime = 5;
         for (int i = 1; i <= 12; i++)
             Set(spawner, "spawner" + i, Make("ZombieSpot" + i, null, Ring(i, 12, 20)).transform);
         var zombie = new GameObject("Zombie", typeof(CharacterController), typeof(AudioSource), typeof(EnemyAI)) { tag = "zombie", layer = ZombieLayer };
@@ -204,7 +204,7 @@ public static class Scenes
         var ai = zombie.GetComponent<EnemyAI>();
         ai.Player = player;
         ai.Health = 100;
-        ai.zombieDamage = 10;
+        ai.zombieDamage = 5;
         ai.BaseSpeed = 2;
         foreach (string clip in new[] { "deathSound", "deathSound2", "deathSound3", "splatter", "talk", "talk2", "talk3" })
             Set(ai, clip, new AudioClip("zombie " + clip, 1));

@@ -257,7 +257,7 @@ public class LevelTests : Play
         Level(0, powerUp, true);
         Control.EnemyLimit = 2;
         isoShooterController.playerHealth = 1e6f;
-        Run("wait 10");
+        Run("wait 11");
         EnemyAI[] zombies = Object.FindObjectsOfType<EnemyAI>();
         Assert.Equal(2, zombies.Length);
 
@@ -267,13 +267,13 @@ public class LevelTests : Play
         Assert.Equal(before + xp, isoShooterController.XP);
         Assert.Equal((1, 1), (GlobalGameController.bodyCount, GlobalGameController.EnemyIlosc));
         Assert.Equal("Wave 1/PWID" + powerUp, TextOf("Wave"));
-        Run("wait 3.1");
+        Run("wait 5.2");
         Assert.Equal(2, GlobalGameController.EnemyIlosc);
     }
 
     [Theory]
-    [InlineData(8, 10)]
-    [InlineData(5, 5)]
+    [InlineData(8, 5)]
+    [InlineData(5, 2.5f)]
     public void A_zombie_in_reach_drains_health_halved_by_power_up_5(int powerUp, float drain)
     {
         Level(0, powerUp);
@@ -310,6 +310,7 @@ public class LevelTests : Play
             return Vector3.Distance(start, zombie.transform.position);
         }
         float kind3 = Covered(3);
+        Assert.Equal(2, kind3, 1);
         Assert.Equal(2 * Covered(4) / 3, kind3, 2);
         GlobalGameController.bodyCount = 50;
         Assert.Equal(1.5f * kind3, Covered(3), 2);
