@@ -151,6 +151,8 @@ public static class Scenes
         blood.GetComponent<ParticleDieTime>().dieTime = 2;
         var grenade = new GameObject("Grenade", typeof(AudioSource), typeof(SpriteRenderer), typeof(granat));
         grenade.GetComponent<granat>().explosion = new AudioClip("explosion", 1.5f);
+        blood.SetActive(false);
+        grenade.SetActive(false);
         foreach (string arm in Arms)
         {
             string[] a = arm.Split(' ');

@@ -290,9 +290,9 @@ public class LevelTests : Play
         Level();
         EnemyAI zombie = Zombie(9, Ahead);
         float before = isoShooterController.playerHealth;
-        Assert.True(zombie == null || Shown("FartBomb(Clone)"));
-        Run("wait 0.5");
         Assert.True(zombie == null);
+        Assert.True(Shown("FartBomb(Clone)"));
+        Run("wait 0.5");
         Assert.Equal(before - 10, isoShooterController.playerHealth, 2);
         Assert.Equal(1, GlobalGameController.bodyCount);
     }
