@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -168,11 +167,7 @@ namespace UnityEngine
         [NonSerialized] Transform parentTransform;
         [NonSerialized] readonly List<Transform> children = new List<Transform>();
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value, true);
-        }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -315,7 +310,6 @@ namespace UnityEngine
         [NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         internal string state;
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
         public void Play(string stateName) => state = stateName;
     }
 
