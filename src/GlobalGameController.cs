@@ -197,12 +197,13 @@ public class GlobalGameController : MonoBehaviour {
 
     void Skrzynki()
     {
-        // Slows the game to 0.2, then loads Koniec once completeTime reaches 1 scaled second,
-        // about 5 real seconds.
+        // Slows the game to 0.2 unless paused, then loads Koniec once completeTime reaches 1 scaled
+        // second, about 5 real seconds.
         if (iloscSkrzynek>= 15)
         {
             missionComplete = true;
-            Time.timeScale = 0.2f;
+            if (pauza == false)
+                Time.timeScale = 0.2f;
             MissionComplete.SetActive(true);
 
             if (completeTime >= 1)

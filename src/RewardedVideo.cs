@@ -94,6 +94,17 @@ public class RewardedVideo : MonoBehaviour {
     {
 
     }
+
+    // The ad instance outlives this menu, so its handlers are taken off with it.
+    void OnDestroy () {
+        RewardBasedVideoAd.Instance.OnAdClosed -= HandleOnAdClosed;
+        RewardBasedVideoAd.Instance.OnAdFailedToLoad -= HandleOnAdFailedToLoad;
+        RewardBasedVideoAd.Instance.OnAdLeavingApplication -= HandleOnAdLeavingApplication;
+        RewardBasedVideoAd.Instance.OnAdLoaded -= HandleOnAdLoaded;
+        RewardBasedVideoAd.Instance.OnAdOpening -= HandleOnAdOpening;
+        RewardBasedVideoAd.Instance.OnAdRewarded -= HandleOnAdRewarded;
+        RewardBasedVideoAd.Instance.OnAdStarted -= HandleOnAdStarted;
+    }
     // Update is called once per frame
     void Update () {
 		

@@ -469,11 +469,11 @@ public class isoShooterController : MonoBehaviour {
 
         if (stamina >= maxStamina/3)
         {
-            PasekStaminy.color = new Color(0, 191, 219);
+            PasekStaminy.color = new Color32(0, 191, 219, 255);
         }
         if (stamina <= maxStamina/3)
         {
-            PasekStaminy.color = new Color(0, 139, 219);
+            PasekStaminy.color = new Color32(0, 139, 219, 255);
         }
 
         //levelBar
@@ -768,7 +768,6 @@ public class isoShooterController : MonoBehaviour {
 
         if (playerAlive == true)
         {
-            LevelControl();
             HUDControl();
             PlayerMoveMobile();
             PlayerLookMobile();

@@ -1,6 +1,6 @@
 // Stand-in for Unity (UnityEngine): the part of Unity's player loop that a host program drives.
-// It runs one frame at a time (Awake, Start, triggers, Update, OnGUI, then destruction and scene
-// loading) and resets everything between tests. Written here; it is not Unity's code.
+// It runs one frame at a time (Awake, Start, triggers, Update, OnGUI, then destruction, with
+// OnDestroy, and scene loading) and resets everything between tests. Written here; it is not Unity's code.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -87,6 +87,8 @@ namespace UnityEngine
         static void Kill(GameObject go)
         {
             if (go.destroyed) return;
+            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
+                if (b.awoken) Send(b, "OnDestroy");
             go.destroyed = true;
             objects.Remove(go);
             go.transform.SetParent(null, false);
