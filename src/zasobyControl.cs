@@ -117,7 +117,7 @@ public class zasobyControl : MonoBehaviour {
 
             if (ItemRand == 1)
             {
-                GameObject Item = (GameObject)Instantiate(Apteczka, transform.position, Apteczka.transform.rotation);
+                GameObject Item = Instantiate(Apteczka, transform.position, Apteczka.transform.rotation);
                 Item.SetActive(true);
                 // Keeps the name the player's trigger checks for.
                 Item.name = Apteczka.name;
