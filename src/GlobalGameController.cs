@@ -187,7 +187,7 @@ public class GlobalGameController : MonoBehaviour {
         // Follows bodyCount one kill per point until it passes 99, then stops updating.
         if (DifficultyMulti <= 99)
         {
-            DifficultyMulti = Mathf.RoundToInt(bodyCount);
+            DifficultyMulti = bodyCount;
         }
 
         DzienCounterText.text = "Wave " + DifficultyMulti + "/PWID" + PowerUpMenu.powerUPID;

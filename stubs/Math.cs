@@ -128,7 +128,6 @@ namespace UnityEngine
         public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
         public static float Abs(float f) => MathF.Abs(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int RoundToInt(float f) => (int)MathF.Round(f);
     }
 
     public static class Random
