@@ -26,34 +26,34 @@ public class PowerUpMenu : MonoBehaviour {
     public void damage()
     {
         powerUPID = 1;
-        Stats.color = new Color32(0, 0, 0, 255);
+        Stats.color = Color.black;
         Stats.text = "DOUBLE DAMAGE";
     }
 
     public void energy()
     {
-        Stats.color = new Color32(0, 0, 0, 255);
+        Stats.color = Color.black;
         powerUPID = 2;
         Stats.text = "FASTER ENERGY REGENERATION";
     }
 
     public void energyLev()
     {
-        Stats.color = new Color32(0, 0, 0, 255);
+        Stats.color = Color.black;
         powerUPID = 3;
         Stats.text = "200% ENERGY LEVEL";
     }
 
     public void regen()
     {
-        Stats.color = new Color32(0, 0, 0, 255);
+        Stats.color = Color.black;
         powerUPID = 4;
         Stats.text = "DOUBLE MEDKITS HEALTH ";
     }
 
     public void shield()
     {
-        Stats.color = new Color32(0, 0, 0, 255);
+        Stats.color = Color.black;
         powerUPID = 5;
 
         Stats.text = "DAMAGE -50%";
@@ -61,21 +61,21 @@ public class PowerUpMenu : MonoBehaviour {
 
     public void XPboost()
     {
-        Stats.color = new Color32(0, 0, 0, 255);
+        Stats.color = Color.black;
         powerUPID = 6;
         Stats.text = "XP +25%";
     }
 
     public void Search()
     {
-        Stats.color = new Color32(0, 0, 0, 255);
+        Stats.color = Color.black;
         powerUPID = 7;
         Stats.text = "MEDKITS MORE OFTEN";
     }
 
     public void Continue()
     {
-        Stats.color = new Color32(0, 0, 0, 255);
+        Stats.color = Color.black;
         powerUPID = 8;
         Stats.text = "CONTINUE WITHOUT POWERUP";
     }
@@ -91,14 +91,14 @@ public class PowerUpMenu : MonoBehaviour {
         }
         else
         {
-            Stats.color = new Color32(255, 0, 0, 255);
+            Stats.color = Color.red;
             Stats.text = "VIDEO IS STILL LOADING";
         }
 
         // Checked after the loaded branch, so a failed load overwrites any earlier message.
         if(gameObject.GetComponent<RewardedVideo>().brakReklam)
         {
-            Stats.color = new Color32(255, 0, 0, 255);
+            Stats.color = Color.red;
             Stats.text = "NO VIDEOS AVAILABLE";
         }
     }
@@ -142,13 +142,13 @@ public class PowerUpMenu : MonoBehaviour {
         powerUPID = 8;
         if (!gameObject.GetComponent<RewardedVideo>().reklamaZaladowana)
         {
-            Stats.color = new Color32(255, 0, 0, 255);
+            Stats.color = Color.red;
             Stats.text = "VIDEO IS STILL LOADING";
         }
 
         if(gameObject.GetComponent<RewardedVideo>().brakReklam)
         {
-            Stats.color = new Color32(255, 0, 0, 255);
+            Stats.color = Color.red;
             Stats.text = "NO VIDEOS AVAILABLE";
         }
 	}
@@ -179,7 +179,7 @@ public class PowerUpMenu : MonoBehaviour {
         // not overwritten.
         if(gameObject.GetComponent<RewardedVideo>().reklamaZaladowana && !Loaded)
         {
-            Stats.color = new Color32(0, 255, 0, 255);
+            Stats.color = Color.green;
             Stats.text = "VIDEO IS AVAILABLE";
             Loaded = true;
         }
