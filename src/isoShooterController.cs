@@ -480,11 +480,11 @@ public class isoShooterController : MonoBehaviour {
         float PasekXpNowyWidth = (XPbarStartWidth / XPdiffStart) * XPdiff;
         // The XP bar shows XP still needed. Adding the offset keeps its right edge fixed while it
         // shrinks.
-        float HeightXpDiff = XPbarStartWidth - PasekXpNowyWidth;
+        float XpWidthDiff = XPbarStartWidth - PasekXpNowyWidth;
         levelBar.rectTransform.sizeDelta = new Vector2(PasekXpNowyWidth, XPbarStartHeight);
         if (XPdiff != 0)
         {
-            levelBar.rectTransform.localPosition = new Vector3(HeightXpDiff / 2 + XPbarStartPosX, XPbarStartPosY, 0);
+            levelBar.rectTransform.localPosition = new Vector3(XpWidthDiff / 2 + XPbarStartPosX, XPbarStartPosY, 0);
         }
     }
 
