@@ -20,9 +20,9 @@ public class granat : MonoBehaviour {
         // Every collider within 5 units gets half of damage; an enemy with several colliders in
         // range is hit once per collider.
         Collider[] wszyscy = Physics.OverlapSphere(gameObject.transform.position, 5);
-        foreach(Collider i in wszyscy)
+        foreach(Collider collider in wszyscy)
         {
-            EnemyAI skrypt = i.GetComponent<EnemyAI>();
+            EnemyAI skrypt = collider.GetComponent<EnemyAI>();
             if(skrypt != null)
             {
                 skrypt.ExplosionDamage(damage * 0.5f);
